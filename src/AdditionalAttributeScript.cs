@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AdditionalAttributeScript : MonoBehaviour
+{
+    public Toggle Checkbox;
+
+    public Text Value;
+
+    public Text Description;
+
+    internal void ActivateSpecialAttribute()
+    {
+        Checkbox.isOn = true;
+    }
+
+    public void Init(string descrition, int valueActivator)
+    {
+        Value.text = "+" + valueActivator;
+        Description.text = descrition;
+    }
+}

@@ -1,0 +1,61 @@
+/*
+ * Shows one saved score counter. Start loads the stored count, falling back to baseValue. Each
+ * increase or decrease plays a click, saves the new count under id and redraws the text.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SourceContainerScript : MonoBehaviour
+{
+    public int baseValue;
+    public int id;
+
+    private Text valueText;
+    private int value;
+
+    void Start()
+    {
+        // valueText is set only here, so UpdateDisplay needs Start to have run first.
+        valueText = GetComponentInChildren<Text>();
+        SetValue();
+    }
+
+    private void UpdateDisplay()
+    {
+        valueText.text = value.ToString();
+    }
+
+    public void IncreasePoints()
+    {
+        Singleton<SoundController>.Instance.PlayClickSound();
+        value++;
+        Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+        UpdateDisplay();
+    }
+
+    internal void SetValue()
+    {
+        value = Singleton<SharedPreferencesHelper>.Instance.GetScoreContainerValue(id, baseValue);
+        UpdateDisplay();
+    }
+
+    public void DecreasePoints()
+    {
+        Singleton<SoundController>.Instance.PlayClickSound();
+
+        // The click still plays at zero, but the count stays put, so it never goes below zero.
+        if (value == 0) return;
+
+        value--;
+        Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+        UpdateDisplay();
+    }
+
+    public void ResetValue()
+    {
+        // Saves baseValue without redrawing, so the text shows the old count until SetValue or a
+        // click redraws it.
+        value = baseValue;
+        Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+    }
+}
