@@ -53,9 +53,9 @@ public class SourceContainerScript : MonoBehaviour
 
     public void ResetValue()
     {
-        // Saves baseValue without redrawing, so the text shows the old count until SetValue or a
-        // click redraws it.
+        // Saves baseValue and redraws it at once.
         value = baseValue;
         Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+        UpdateDisplay();
     }
 }
