@@ -51,7 +51,7 @@ public static class Host
         GameObject chooser = Make("ChooseAvatar", hide);
         chooser.AddComponent<ChooseAvatarController>();
         game.playerSelectedText = AddText(chooser, "Players", "");
-        foreach (int id in new[] { 1, 2, 3, 4, 5, 6, 10 })
+        foreach (int id in new[] { 10, 1, 2, 3, 4, 5, 6 })
         {
             GameObject avatar = Make("Avatar" + id, chooser.transform, Constants.TAG_AVATAR);
             avatar.AddComponent<Toggle>().onValueChanged.AddListener(game.ToggleClick);

@@ -126,11 +126,6 @@ namespace UnityEngine
             get { return this; }
         }
 
-        internal bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
         public void SetActive(bool value)
         {
             activeSelf = value;
@@ -215,7 +210,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public Vector3 position
