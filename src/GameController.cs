@@ -124,7 +124,7 @@ public class GameController : Singleton<GameController>
         {
             avatar.GetComponent<Toggle>().isOn = false;
         }
-        SetMainScreen(selectedAvatars);
+        SetMainScreen(new List<GameObject>(selectedAvatars));
     }
 
     public void OnMainScreenMenuButtonClick()

@@ -43,13 +43,13 @@ public static class Helper
         Transform t = parent.transform;
         foreach (Transform tr in t)
         {
-            if (t.childCount > 0)
+            if (tr.childCount > 0)
             {
-                foreach (Transform child in t)
+                foreach (Transform child in tr)
                 {
-                    if (tr.tag.Contains(tag))
+                    if (child.tag.Contains(tag))
                     {
-                        return tr.GetComponent<T>();
+                        return child.GetComponent<T>();
                     }
                 }
             }

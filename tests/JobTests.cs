@@ -154,7 +154,9 @@ public class JobTests
         Run("click Counter1/Plus", "click MenuButton", "click Materials");
         Assert.NotNull(Host.Find("ChooseAvatar"));
         Assert.Equal(11, PlayerPrefs.GetInt("SCORE_CONTAINER_VALUE1", 0));
-        Assert.False(GameController.Instance.CheckIfResetAvaible());
+        GameController.Instance.SetMenuScreen(true);
+        Run("click Reset");
+        Assert.Equal("Portrait1", Host.Find("Active/Slot1/Container/Portrait").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
