@@ -27,27 +27,27 @@ public class SourceContainerScript : MonoBehaviour
 
     public void IncreasePoints()
     {
-        Singleton<SoundController>.Instance.PlayClickSound();
+        SoundController.Instance.PlayClickSound();
         value++;
-        Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+        SharedPreferencesHelper.Instance.SetScoreContainer(id, value);
         UpdateDisplay();
     }
 
     internal void SetValue()
     {
-        value = Singleton<SharedPreferencesHelper>.Instance.GetScoreContainerValue(id, baseValue);
+        value = SharedPreferencesHelper.Instance.GetScoreContainerValue(id, baseValue);
         UpdateDisplay();
     }
 
     public void DecreasePoints()
     {
-        Singleton<SoundController>.Instance.PlayClickSound();
+        SoundController.Instance.PlayClickSound();
 
         // The click still plays at zero, but the count stays put, so it never goes below zero.
         if (value == 0) return;
 
         value--;
-        Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+        SharedPreferencesHelper.Instance.SetScoreContainer(id, value);
         UpdateDisplay();
     }
 
@@ -55,7 +55,7 @@ public class SourceContainerScript : MonoBehaviour
     {
         // Saves baseValue and redraws it at once.
         value = baseValue;
-        Singleton<SharedPreferencesHelper>.Instance.SetScoreContainer(id, value);
+        SharedPreferencesHelper.Instance.SetScoreContainer(id, value);
         UpdateDisplay();
     }
 }
