@@ -67,7 +67,6 @@ public class AvatarScript : MonoBehaviour
     public void OnSelectPressed()
     {
         bool isOn = GetComponent<Toggle>().isOn;
-        bool skip = false;
         if (disable)
         {
             disable = false;
@@ -75,7 +74,6 @@ public class AvatarScript : MonoBehaviour
         }
         if (!isOn)
         {
-            skip = true;
             GetComponent<Toggle>().isOn = true;
         }
         if (isOn)
