@@ -51,7 +51,7 @@ public class AvatarScript : MonoBehaviour
         this.occultismSpecialActivator = chooseAvatarScript.OccultismSpecialValueActivator;
         this.kindnessSpecialActivator = chooseAvatarScript.KindnessSpecialValueActivator;
         this.wealthSpecialActivator = chooseAvatarScript.WealthSpecialValueActivator;
-        GameObject pageContentContainer = container.transform.GetChild(2).transform.GetChild(0).gameObject;
+        GameObject pageContentContainer = container.transform.GetChild(2).GetChild(0).gameObject;
         GameObject ViewPagerContent = pageContentContainer.transform.GetChild(0).gameObject;
         GameObject AdditionalAttributeContainer = pageContentContainer.transform.GetChild(1).gameObject;
         ViewPagerContent.transform.GetChild(0).GetComponent<AttributeScript>().Init(occultism, occultismSpecialActivator);

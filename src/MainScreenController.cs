@@ -64,7 +64,7 @@ public class MainScreenController : MonoBehaviour
         foreach (GameObject ava in activeAvatars)
         {
             GameObject avatar = Instantiate(MainScreenAvatarCheckbox);
-            avatar.transform.SetParent(avatarSlots[counter].gameObject.transform);
+            avatar.transform.SetParent(avatarSlots[counter].transform);
             avatar.transform.position = avatarSlots[counter].FindComponentInChildWithTag<Transform>(Constants.TAG_AVATAR_POSITION).position;
             avatar.transform.localScale = new Vector3(3.0f, 3.0f, 1);
             avatar.GetComponent<AvatarScript>().Init(ava.name, ava.GetComponent<ChooseAvatarScript>(), ava.GetComponent<Image>().sprite, ava.transform.GetChild(0).GetComponent<Image>().sprite, avatarSlots[counter].transform.GetChild(0).gameObject);
