@@ -73,10 +73,10 @@ public class MenuController : MonoBehaviour
 
     internal void Fade()
     {
-        StartCoroutine(FadeOutWithTime());
+        StartCoroutine(FadeInWithTime());
     }
 
-    private IEnumerator FadeOutWithTime()
+    private IEnumerator FadeInWithTime()
     {
         float step = 0.05f;
         float alpha = 0;

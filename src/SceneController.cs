@@ -31,7 +31,7 @@ public class SceneController : MonoBehaviour
         if (freeze)
             return;
         transitionTime /= speed;
-        transform.localPosition = new Vector3(this.startPositionVecrtical.x, this.startPositionVecrtical.y, this.startPositionVecrtical.z);
+        transform.localPosition = this.startPositionVecrtical;
         animationStop = false;
         StartCoroutine(FreezeForAnimationTime());
         StartCoroutine(ChangeDirections(speed, false));
@@ -52,7 +52,7 @@ public class SceneController : MonoBehaviour
     {
         if (freeze)
             return;
-        transform.localPosition = new Vector3(this.startPostionHorizontal.x, this.startPostionHorizontal.y, this.startPostionHorizontal.z);
+        transform.localPosition = this.startPostionHorizontal;
         animationStop = false;
         StartCoroutine(FreezeForAnimationTime());
 
@@ -71,7 +71,7 @@ public class SceneController : MonoBehaviour
 
     internal void OpenTabWithoutTransition()
     {
-        transform.localPosition = new Vector3(this.startPostionHorizontal.x, this.startPostionHorizontal.y, this.startPostionHorizontal.z);
+        transform.localPosition = this.startPostionHorizontal;
     }
 
     private IEnumerator FreezeForAnimationTime()
