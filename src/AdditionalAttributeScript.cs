@@ -14,9 +14,9 @@ public class AdditionalAttributeScript : MonoBehaviour
         Checkbox.isOn = true;
     }
 
-    public void Init(string descrition, int valueActivator)
+    public void Init(string description, int valueActivator)
     {
         Value.text = "+" + valueActivator;
-        Description.text = descrition;
+        Description.text = description;
     }
 }

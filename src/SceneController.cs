@@ -7,8 +7,8 @@ public class SceneController : MonoBehaviour
     [Range(0.0f, 1.00f)]
     public float transitionTime = 0.30f;
     float OFFSET = 1.0f;
-    Vector3 startPostionHorizontal = new Vector3(1300, 0, 0);
-    Vector3 startPositionVecrtical = new Vector3(0, 1500, 0);
+    Vector3 startPositionHorizontal = new Vector3(1300, 0, 0);
+    Vector3 startPositionVertical = new Vector3(0, 1500, 0);
     Vector3 destinationPosition = Vector3.zero;
     Vector3 velocity = Vector3.zero;
     private bool animationStop = true;
@@ -31,7 +31,7 @@ public class SceneController : MonoBehaviour
         if (freeze)
             return;
         transitionTime /= speed;
-        transform.localPosition = this.startPositionVecrtical;
+        transform.localPosition = this.startPositionVertical;
         animationStop = false;
         StartCoroutine(FreezeForAnimationTime());
         StartCoroutine(ChangeDirections(speed, false));
@@ -41,7 +41,7 @@ public class SceneController : MonoBehaviour
     {
         if (freeze)
             return;
-        destinationPosition = this.startPositionVecrtical;
+        destinationPosition = this.startPositionVertical;
         animationStop = false;
         StartCoroutine(FreezeForAnimationTime());
         transitionTime /= speed;
@@ -52,7 +52,7 @@ public class SceneController : MonoBehaviour
     {
         if (freeze)
             return;
-        transform.localPosition = this.startPostionHorizontal;
+        transform.localPosition = this.startPositionHorizontal;
         animationStop = false;
         StartCoroutine(FreezeForAnimationTime());
 
@@ -62,7 +62,7 @@ public class SceneController : MonoBehaviour
     {
         if (freeze)
             return;
-        destinationPosition = this.startPostionHorizontal;
+        destinationPosition = this.startPositionHorizontal;
         animationStop = false;
         StartCoroutine(FreezeForAnimationTime());
         transitionTime /= speed;
@@ -71,7 +71,7 @@ public class SceneController : MonoBehaviour
 
     internal void OpenTabWithoutTransition()
     {
-        transform.localPosition = this.startPostionHorizontal;
+        transform.localPosition = this.startPositionHorizontal;
     }
 
     private IEnumerator FreezeForAnimationTime()
@@ -87,7 +87,7 @@ public class SceneController : MonoBehaviour
         transitionTime *= speed;
         if (down)
         {
-            startPositionVecrtical = destinationPosition;
+            startPositionVertical = destinationPosition;
             destinationPosition = Vector3.zero;
         }
     }
